@@ -45,7 +45,7 @@ public class PlayerAutoMove : Player
                 }
                 else
                 {
-                    index = Mathf.Clamp(index - Singleton<PlayerManager>.Instance.playerList.Count, 0, Singleton<PlayerManager>.Instance.playerList.Count - 1);
+                    index = Mathf.Clamp(index - Singleton<PlayerManager>.Instance.playerList.Count, 0, Singleton<PlayerManager>.Instance.randomPos.Count - 1);
                     nav.destination = (Singleton<PlayerManager>.Instance.randomPos[index].position);
                     targetIsGO = false;
                 }
@@ -55,7 +55,7 @@ public class PlayerAutoMove : Player
 
             // Retarget at once when the destination is reached, or the target is gone or is this
             // robot itself.
-            if (nav.enabled && nav.remainingDistance <= 0.1f || targetGO == null || targetGO == this.gameObject)
+            if (nav.enabled && (nav.remainingDistance <= 0.1f || targetGO == null || targetGO == this.gameObject))
             {
 
                 navWait = 0;

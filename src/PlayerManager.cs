@@ -80,7 +80,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
         int r = Random.Range(0, list.Count);
 
-        SetSpinner(human.transform, r);
+        SetSpinner(human.transform, spinnerFaces.IndexOf(list[r]));
 
     }
 

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// A shop button; its index under the button parent is the top's face index.
+/// </summary>
+public class SpinnerBtn : MonoBehaviour
+{
+    public bool isUnlock;
+
+    /// <summary>
+    /// Bound to the button's click. An unlocked top becomes the human's saved top; a locked one
+    /// opens the message box for its range.
+    /// </summary>
+    public void OnClick()
+    {
+        int index = transform.GetSiblingIndex();
+        PlayerManager manager = Singleton<PlayerManager>.Instance;
+        if (isUnlock)
+        {
+            PlayerPrefs.SetInt(Const.PlayerPrefsSpninnerIndex, index);
+            manager.SetSpinner(manager.human.transform, index);
+            return;
+        }
+        DataManager data = Singleton<DataManager>.Instance;
+        UIEvent ui = Singleton<UIEvent>.Instance;
+        if (index < ui.levelStartIndex)
+        {
+            Singleton<PanelShop>.Instance.ShowMessageBox(manager.spinnerFaces[index], data.coin, index, ButtonType.BuyButton);
+        }
+        else if (index < ui.winStartIndex)
+        {
+            Singleton<PanelShop>.Instance.ShowMessageBox(manager.spinnerFaces[index], data.level, index, ButtonType.levelButton);
+        }
+        else
+        {
+            Singleton<PanelShop>.Instance.ShowMessageBox(manager.spinnerFaces[index], data.winCount, index, ButtonType.winCountButton);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class UnityToiOS
+{
+    public static void TouchShake()
+    {
+        Handheld.Vibrate();
+    }
+}
