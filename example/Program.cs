@@ -1,5 +1,5 @@
-// The start: plays the host's part on the scene in Scene.cs (frames, the player's presses and drags, and the
-// physics messages) through a round and the shop, and prints what the game shows.
+// The start: the host's part on the scene of Scene.cs (frames, the player's presses and drag, and the physics
+// messages) through a round and the shop, printing what the game shows.
 using System;
 using System.IO;
 using System.Linq;
@@ -15,19 +15,15 @@ Run(0.1f);
 DemoScene.startButton.Press();
 Run(Singleton<CameraFollowTarget>.Instance.tweenTime + 0.1f);
 Console.WriteLine("Labels: " + string.Join(", ", Singleton<UIFollowManager>.Instance.GetComponentsInChildren<Text>().Select(t => t.text)));
-Console.WriteLine("Human launched at " + human.GetComponent<Rigidbody>().velocity);
-
+Console.WriteLine("Human launched: velocity " + human.GetComponent<Rigidbody>().velocity);
 human.SendMessage("OnCollisionEnter", new Collision(DemoScene.ring, human.transform.position));
-Input.mousePosition = new Vector3(100, 100, 0);
 Input.buttonDown = true;
 Run(0.1f);
-Input.mousePosition = new Vector3(100, 160, 0);
-Run(0.1f);
-Input.buttonUp = true;
-Console.WriteLine("Dragged up: human velocity " + human.GetComponent<Rigidbody>().velocity);
+Input.mousePosition = new Vector3(0, 60, 0);
 Run(3f);
+Console.WriteLine("Dragged up: velocity " + human.GetComponent<Rigidbody>().velocity);
 
-// Physics as it would go: the human rams each robot, and each robot leaves the wall and lands on the ground.
+// As physics would go: the human rams each robot, which leaves the wall and lands on the ground.
 foreach (GameObject robot in players.robots)
 {
     Vector3 contact = (robot.transform.position + human.transform.position) * 0.5f;
@@ -35,26 +31,24 @@ foreach (GameObject robot in players.robots)
     robot.SendMessage("OnCollisionEnter", new Collision(human, contact));
     robot.SendMessage("OnTriggerExit", players.wall.GetComponent<Collider>());
     robot.SendMessage("OnCollisionEnter", new Collision(DemoScene.ground, robot.transform.position));
-    Console.WriteLine($"{robot.GetComponent<Player>().playerName} is out; out count {Singleton<UIEvent>.Instance.killNumTxt.text}, shown {Singleton<UIEvent>.Instance.addScoreTxt.text}");
-    Run(1f);
+    Console.WriteLine($"{robot.GetComponent<Player>().playerName} is out: {Show(Singleton<UIEvent>.Instance.killNumTxt)} out, {Show(Singleton<UIEvent>.Instance.addScoreTxt)}");
 }
-Player player = human.GetComponent<Player>();
-Console.WriteLine($"Round over: {Singleton<GameManager>.Instance.gameState}, crown {PlayerController.Instance.crown.activeSelf}, score {player.score}, scale {player.transform.localScale.x:F1}");
-Console.WriteLine($"Coins {data.coin}, level {data.level}, wins {data.winCount}");
+Console.WriteLine($"Round {Singleton<GameManager>.Instance.gameState}: crown {PlayerController.Instance.crown.activeSelf}, score {human.GetComponent<Player>().score}, coins {data.coin}, level {data.level}, wins {data.winCount}");
 
 DemoScene.shopButton.Press();
-Text unlocked = Singleton<PanelShop>.Instance.unlockTxt.GetComponent<Text>();
-Console.WriteLine("Shop open: unlocked " + unlocked.text);
 Transform buttons = Singleton<UIEvent>.Instance.btnParent;
+Console.WriteLine("Shop: unlocked " + Show(Singleton<PanelShop>.Instance.unlockTxt.transform));
 buttons.GetChild(4).GetComponent<Button>().Press();
-Console.WriteLine($"Locked level top: {DemoScene.Box("TxtCplt").GetComponent<Text>().text}, {DemoScene.Box("TxtCrtAndCplt").GetComponent<Text>().text}");
+Console.WriteLine($"Level top: {Show(DemoScene.Box("TxtCplt"))}, {Show(DemoScene.Box("TxtCrtAndCplt"))}");
 DemoScene.Box("Btn_Close").GetComponent<Button>().Press();
 buttons.GetChild(1).GetComponent<Button>().Press();
-Console.WriteLine("Locked coin top: price " + DemoScene.Box("Btn_Buy/Text").GetComponent<Text>().text);
+Console.WriteLine("Coin top: price " + Show(DemoScene.Box("Btn_Buy/Text")));
 DemoScene.Box("Btn_Buy").GetComponent<Button>().Press();
-Console.WriteLine($"Bought: coins {data.coin}, unlocked {unlocked.text}, current top {PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex)}");
+Console.WriteLine($"Bought: coins {data.coin}, unlocked {Show(Singleton<PanelShop>.Instance.unlockTxt.transform)}, top {PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex)}");
 buttons.GetChild(3).GetComponent<Button>().Press();
-Console.WriteLine("Tapped unlocked level top: current top " + PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+Console.WriteLine("Unlocked level top tapped: top " + PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+
+static string Show(Component text) => text.GetComponent<Text>().text;
 
 static void Run(float seconds)
 {

@@ -21,8 +21,7 @@ public static class DemoScene
         rings.RingColors = colors[..3];
         rings.borderColors = colors[3..];
         rings.borderSprites = new[] { Add<SpriteRenderer>("Border1", ring.transform), Add<SpriteRenderer>("Border2", ring.transform) };
-        GameObject wall = Make("Wall");
-        wall.AddComponent<Collider>();
+        GameObject wall = Add<Collider>("Wall", null).gameObject;
         ground = Make("Ground", null, Const.GroundTag);
         ground.AddComponent<Ground>();
 
@@ -57,19 +56,13 @@ public static class DemoScene
         players.flags = Art("Flag", 4);
         players.spinnerFaces = Art("Face", 9);
         players.spinnerDownColors = colors.ToList();
-        players.randomPos = new List<Transform>();
-        for (int i = 0; i < 3; i++)
-        {
-            players.randomPos.Add(Make("Point" + i).transform);
-            players.randomPos[i].position = new Vector3(4 * i - 4, 0, 2);
-        }
+        players.randomPos = Enumerable.Range(0, 3).Select(i => Make("Point" + i, position: new Vector3(4 * i - 4, 0, 2)).transform).ToList();
         players.RingCenter = ring.transform;
         players.initForce = 8;
         players.enermyForce = 20;
         players.selfForce = 10;
         players.wall = wall;
-        CameraFollowTarget camera = Make("Camera").AddComponent<CameraFollowTarget>();
-        camera.offset = new Vector3(0, 12, -10);
+        Make("Camera").AddComponent<CameraFollowTarget>().offset = new Vector3(0, 12, -10);
 
         Transform canvas = Make("Canvas").transform;
         UIEvent ui = canvas.gameObject.AddComponent<UIEvent>();
@@ -118,18 +111,18 @@ public static class DemoScene
 
     static GameObject Top(string name, string tag, Vector3 position)
     {
-        GameObject top = Make(name, null, tag);
-        top.transform.position = position;
+        GameObject top = Make(name, null, tag, position: position);
         top.AddComponent<Rigidbody>().isKinematic = true;
         top.AddComponent<Collider>();
         Add<ParticleSystem>("Particle", Make("Line", top.transform, active: false).transform);
         return top;
     }
 
-    static GameObject Make(string name, Transform parent = null, string tag = "Untagged", bool active = true)
+    static GameObject Make(string name, Transform parent = null, string tag = "Untagged", bool active = true, Vector3 position = default)
     {
         GameObject go = new GameObject(name) { tag = tag };
         go.transform.SetParent(parent);
+        go.transform.position = position;
         go.SetActive(active);
         return go;
     }
