@@ -23,17 +23,8 @@ public class SpinnerBtn : MonoBehaviour
         }
         DataManager data = Singleton<DataManager>.Instance;
         UIEvent ui = Singleton<UIEvent>.Instance;
-        if (index < ui.levelStartIndex)
-        {
-            Singleton<PanelShop>.Instance.ShowMessageBox(manager.spinnerFaces[index], data.coin, index, ButtonType.BuyButton);
-        }
-        else if (index < ui.winStartIndex)
-        {
-            Singleton<PanelShop>.Instance.ShowMessageBox(manager.spinnerFaces[index], data.level, index, ButtonType.levelButton);
-        }
-        else
-        {
-            Singleton<PanelShop>.Instance.ShowMessageBox(manager.spinnerFaces[index], data.winCount, index, ButtonType.winCountButton);
-        }
+        ButtonType type = index < ui.levelStartIndex ? ButtonType.BuyButton : index < ui.winStartIndex ? ButtonType.levelButton : ButtonType.winCountButton;
+        int current = type == ButtonType.BuyButton ? data.coin : type == ButtonType.levelButton ? data.level : data.winCount;
+        Singleton<PanelShop>.Instance.ShowMessageBox(manager.spinnerFaces[index], current, index, type);
     }
 }
