@@ -40,6 +40,7 @@ public class PlayerAutoMove : Player
                 if (index < Singleton<PlayerManager>.Instance.playerList.Count)
                 {
                     targetGO = Singleton<PlayerManager>.Instance.playerList[index];
+                    targetIsGO = true;
                     nav.destination = targetGO.transform.position;
 
                 }
@@ -53,9 +54,9 @@ public class PlayerAutoMove : Player
                 navWait = Random.Range(0.2f, 1f);
             }
 
-            // Retarget at once when the destination is reached, or the target is gone or is this
+            // Retarget at once when the destination is reached, or the chased top is gone or is this
             // robot itself.
-            if (nav.enabled && (nav.remainingDistance <= 0.1f || targetGO == null || targetGO == this.gameObject))
+            if (nav.enabled && (nav.remainingDistance <= 0.1f || targetIsGO && (targetGO == null || targetGO == this.gameObject)))
             {
 
                 navWait = 0;

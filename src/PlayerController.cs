@@ -29,6 +29,8 @@ public class PlayerController : Player
 
     bool isWaitTime = false;
 
+    int waitCount;
+
 
 
 
@@ -162,8 +164,10 @@ public class PlayerController : Player
     IEnumerator ControllWait() {
 
         isWaitTime = true;
+        waitCount++;
         rigid.velocity = Vector3.zero;
         yield return new WaitForSeconds(0.4f);
+        if (--waitCount == 0)
             isWaitTime = false;
     }
 
