@@ -44,9 +44,9 @@ DemoScene.Box("Btn_Close").GetComponent<Button>().Press();
 buttons.GetChild(1).GetComponent<Button>().Press();
 Console.WriteLine("Coin top: price " + Show(DemoScene.Box("Btn_Buy/Text")));
 DemoScene.Box("Btn_Buy").GetComponent<Button>().Press();
-Console.WriteLine($"Bought: coins {data.coin}, unlocked {Show(Singleton<PanelShop>.Instance.unlockTxt.transform)}, top {PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex)}");
+Console.WriteLine($"Bought: coins {data.coin}, unlocked {Show(Singleton<PanelShop>.Instance.unlockTxt.transform)}, top {PlayerPrefs.GetInt(Const.PlayerPrefsSpinnerIndex)}");
 buttons.GetChild(3).GetComponent<Button>().Press();
-Console.WriteLine("Unlocked level top tapped: top " + PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+Console.WriteLine("Unlocked level top tapped: top " + PlayerPrefs.GetInt(Const.PlayerPrefsSpinnerIndex));
 
 static string Show(Component text) => text.GetComponent<Text>().text;
 

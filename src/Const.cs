@@ -20,6 +20,6 @@ public static class Const
     public static string PlayerPrefsWinCount = "WinCount";
     public static string PlayerPrefsCoin = "Coin";
     public static string GunImfor = "GunImfor";
-    public static string PlayerPrefsSpninnerIndex = "playerIndex";
+    public static string PlayerPrefsSpinnerIndex = "playerIndex";
 
 }

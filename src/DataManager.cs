@@ -29,7 +29,7 @@ public class DataManager : Singleton<DataManager>
     /// Purchases are saved as one '1' or '0' per coin button. Nothing saved means only the first
     /// top, the one a new player starts with, is owned.
     /// </summary>
-    public void GetBuyImfor()
+    public void GetBuyInfo()
     {
         string saved = PlayerPrefs.GetString(Const.purchasing, "1");
         UIEvent ui = Singleton<UIEvent>.Instance;
@@ -39,7 +39,7 @@ public class DataManager : Singleton<DataManager>
         }
     }
 
-    public void SaveBuyImfor()
+    public void SaveBuyInfo()
     {
         string saved = "";
         foreach (var item in Singleton<UIEvent>.Instance.coinSpinners)

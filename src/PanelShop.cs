@@ -13,7 +13,7 @@ public class PanelShop : Singleton<PanelShop>
     public int openIndex;
     Transform btnParent;
 
-    int unlockCout = 0;
+    int unlockCount = 0;
     /// <summary>
     /// Runs each time the panel opens, so unlock states and counts reflect the current level, wins
     /// and purchases.
@@ -22,7 +22,7 @@ public class PanelShop : Singleton<PanelShop>
         btnParent = Singleton<UIEvent>.Instance.btnParent;
        
         // Must run before UpdateUnlockTxt, which counts the isUnlock flags set here.
-        ButtonImforInit();
+        ButtonInfoInit();
       
         UpdateUnlockTxt();
     }
@@ -38,16 +38,16 @@ public class PanelShop : Singleton<PanelShop>
         }
     }
 
-    public void ButtonImforInit()
+    public void ButtonInfoInit()
     {
-        int childCout = btnParent.childCount;
-        for (int i =0; i < childCout; i++)
+        int childCount = btnParent.childCount;
+        for (int i =0; i < childCount; i++)
         {
             // Child i gets spinnerFaces[i], so the button order must match the face list.
             btnParent.GetChild(i).Find("Image").GetComponent<Image>().sprite = Singleton<PlayerManager>.Instance.spinnerFaces[i];
             if (i >= Singleton<UIEvent>.Instance.coinStartIndex && i < Singleton<UIEvent>.Instance.levelStartIndex)
             {
-                Singleton<DataManager>.Instance.GetBuyImfor();
+                Singleton<DataManager>.Instance.GetBuyInfo();
                 if ( btnParent.GetChild(i).GetComponent<SpinnerBtn>().isUnlock)
                 {
                     UpdateBuySpinnerUI(btnParent.GetChild(i), true);
@@ -82,18 +82,18 @@ public class PanelShop : Singleton<PanelShop>
     /// Shows unlocked over total, for example 5 unlocked of 12 gives "5/12".
     /// </summary>
     public void UpdateUnlockTxt() {
-        int childCout = btnParent.childCount;
-        unlockCout = 0;
-        for(int i = 0; i < childCout; i++) {
+        int childCount = btnParent.childCount;
+        unlockCount = 0;
+        for(int i = 0; i < childCount; i++) {
 
             if (btnParent.GetChild(i).GetComponent<SpinnerBtn>().isUnlock) {
-                unlockCout++;
+                unlockCount++;
             }
 
           
         }
 
-        unlockTxt.GetComponent<Text>().text = unlockCout + "/" + childCout;
+        unlockTxt.GetComponent<Text>().text = unlockCount + "/" + childCount;
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public class PanelShop : Singleton<PanelShop>
     /// </summary>
     public void ShowMessageBox(Sprite sprite,int current,int index,ButtonType buttonType)
     {
-        int targeetCout = Singleton<DataManager>.Instance.targetData[index];
+        int targetCount = Singleton<DataManager>.Instance.targetData[index];
         openIndex = index;
         messageBox.SetActive(true);
         messageBox.transform.Find("Message/MsgImg/Image").GetComponent<Image>().sprite = sprite;
@@ -128,14 +128,14 @@ public class PanelShop : Singleton<PanelShop>
 
                     buyAndTry.gameObject.SetActive(true);
                     btnBuyCoin.gameObject.SetActive(false);
-                    btnBuy.Find("Text").GetComponent<Text>().text = targeetCout.ToString();
-                    btnBuy.GetComponent<Button>().enabled = current >= targeetCout;
+                    btnBuy.Find("Text").GetComponent<Text>().text = targetCount.ToString();
+                    btnBuy.GetComponent<Button>().enabled = current >= targetCount;
                 }
                 else {
                     buyAndTry.gameObject.SetActive(false);
                     btnBuyCoin.gameObject.SetActive(true);
-                    btnBuyCoin.Find("Text").GetComponent<Text>().text = targeetCout.ToString() ;
-                    btnBuyCoin.GetComponent<Button>().enabled = current >= targeetCout;
+                    btnBuyCoin.Find("Text").GetComponent<Text>().text = targetCount.ToString() ;
+                    btnBuyCoin.GetComponent<Button>().enabled = current >= targetCount;
                 }
                 btnTry.gameObject.SetActive(false);
                 break;
@@ -154,8 +154,8 @@ public class PanelShop : Singleton<PanelShop>
                 else {
                     btnTry.gameObject.SetActive(false);
                 }
-                unlockTxt.GetComponent<Text>().text = LocalizationManager.GetInstance.GetValue("Reach") + targeetCout.ToString();
-                crtAndCplt.GetComponent<Text>().text = current.ToString() + "/" + targeetCout.ToString();
+                unlockTxt.GetComponent<Text>().text = LocalizationManager.GetInstance.GetValue("Reach") + targetCount.ToString();
+                crtAndCplt.GetComponent<Text>().text = current.ToString() + "/" + targetCount.ToString();
                 break;
 
             case ButtonType.winCountButton:
@@ -171,8 +171,8 @@ public class PanelShop : Singleton<PanelShop>
                 {
                     btnTry.gameObject.SetActive(false);
                 }
-                unlockTxt.GetComponent<Text>().text = targeetCout.ToString() + LocalizationManager.GetInstance.GetValue("Win"); ;
-                crtAndCplt.GetComponent<Text>().text = current.ToString() + "/" + targeetCout.ToString();
+                unlockTxt.GetComponent<Text>().text = targetCount.ToString() + LocalizationManager.GetInstance.GetValue("Win"); ;
+                crtAndCplt.GetComponent<Text>().text = current.ToString() + "/" + targetCount.ToString();
                 break;
 
         }
@@ -187,8 +187,8 @@ public class PanelShop : Singleton<PanelShop>
         {
             btnParent.GetChild(openIndex).GetComponent<SpinnerBtn>().isUnlock = true;
             Singleton<DataManager>.Instance.ChangeCoin(-Singleton<DataManager>.Instance.targetData[openIndex]);
-            Singleton<DataManager>.Instance.SaveBuyImfor();
-            PlayerPrefs.SetInt(Const.PlayerPrefsSpninnerIndex, openIndex);
+            Singleton<DataManager>.Instance.SaveBuyInfo();
+            PlayerPrefs.SetInt(Const.PlayerPrefsSpinnerIndex, openIndex);
             Singleton<PlayerManager>.Instance.SetSpinner(Singleton<PlayerManager>.Instance.human.transform, openIndex);
             HideMessageBox();
             UpdateBuySpinnerUI(btnParent.GetChild(openIndex), true);

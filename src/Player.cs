@@ -38,7 +38,7 @@ public abstract class Player : MonoBehaviour
 
     }
 
-    public void ShowCollsionEffect(Vector3 pos,GameObject effect) {
+    public void ShowCollisionEffect(Vector3 pos,GameObject effect) {
 
         // The effect instance is destroyed after one second.
         Destroy(Instantiate(effect, pos, Quaternion.identity),1f);

@@ -72,7 +72,7 @@ public class PlayerAutoMove : Player
     {
         if (collision.gameObject.tag.Equals(Const.HumanTag) || collision.gameObject.tag.Equals(Const.RobotTag))
         {
-            ShowCollsionEffect(collision.contacts[0].point, Singleton<PlayerManager>.Instance.collisionEffect);
+            ShowCollisionEffect(collision.contacts[0].point, Singleton<PlayerManager>.Instance.collisionEffect);
             // Only an agent-driven hit pushes both bodies. Disabling the agent hands the body back
             // to physics. collisionGO keeps the last top hit, which gets credit if this one is
             // knocked out.

@@ -46,7 +46,7 @@ public class PlayerController : Player
 
         InitPos = transform.position;
         // Restores the saved top choice. GetInt gives 0 when nothing is saved.
-        Singleton<PlayerManager>.Instance.SetSpinner(transform, PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+        Singleton<PlayerManager>.Instance.SetSpinner(transform, PlayerPrefs.GetInt(Const.PlayerPrefsSpinnerIndex));
       
     }
 
@@ -98,7 +98,7 @@ public class PlayerController : Player
         {
             // Blocks steering for 0.4 seconds after a hit, so the push is not overwritten by drag
             // velocity.
-            StartCoroutine(ControllWait());
+            StartCoroutine(ControlWait());
 
             ContactPoint point = collision.contacts[0];
             Vector3 pos = point.point;
@@ -161,7 +161,7 @@ public class PlayerController : Player
         }
     }
 
-    IEnumerator ControllWait() {
+    IEnumerator ControlWait() {
 
         isWaitTime = true;
         waitCount++;

@@ -12,8 +12,8 @@ public class Ring : MonoBehaviour
     void Start()
     {
         Renderer[] renders = transform.GetComponentsInChildren<Renderer>();
-        Color color = RamdonColor(RingColors);
-        Color color1 = RamdonColor(borderColors);
+        Color color = RandomColor(RingColors);
+        Color color1 = RandomColor(borderColors);
         foreach (var render in renders)
         {
             render.material.color = color;
@@ -25,7 +25,7 @@ public class Ring : MonoBehaviour
 
     }
 
-    Color RamdonColor(Color[] colors)
+    Color RandomColor(Color[] colors)
     {
         int r = Random.Range(0, colors.Length);
         return colors[r];

@@ -17,7 +17,7 @@ public class SpinnerBtn : MonoBehaviour
         PlayerManager manager = Singleton<PlayerManager>.Instance;
         if (isUnlock)
         {
-            PlayerPrefs.SetInt(Const.PlayerPrefsSpninnerIndex, index);
+            PlayerPrefs.SetInt(Const.PlayerPrefsSpinnerIndex, index);
             manager.SetSpinner(manager.human.transform, index);
             return;
         }

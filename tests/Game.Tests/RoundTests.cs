@@ -42,7 +42,7 @@ public class RoundTests : SceneTest
     [Fact]
     public void SavedTopAndNameAreRestored()
     {
-        PlayerPrefs.SetInt(Const.PlayerPrefsSpninnerIndex, 4);
+        PlayerPrefs.SetInt(Const.PlayerPrefsSpinnerIndex, 4);
         PlayerPrefs.SetString(Const.PlayerPrefsName, "Ann");
         DemoScene.Build();
         StartRound();

@@ -82,7 +82,7 @@ public class ShopTests : SceneTest
         Assert.Equal(2, Data.coin);
         Assert.False(BoxOpen);
         Assert.Same(Players.spinnerFaces[1], Face(Human));
-        Assert.Equal(1, PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+        Assert.Equal(1, PlayerPrefs.GetInt(Const.PlayerPrefsSpinnerIndex));
         Assert.False(ShopButton(1).Find("Mask").gameObject.activeSelf);
         Assert.Equal("2/9", Unlocked);
         OpenShop();
@@ -104,7 +104,7 @@ public class ShopTests : SceneTest
         Press("Btn_Try");
         Assert.Same(Players.spinnerFaces[4], Face(Human));
         Assert.False(BoxOpen);
-        Assert.False(PlayerPrefs.HasKey(Const.PlayerPrefsSpninnerIndex));
+        Assert.False(PlayerPrefs.HasKey(Const.PlayerPrefsSpinnerIndex));
     }
 
     [Fact]
@@ -114,7 +114,7 @@ public class ShopTests : SceneTest
         OpenShop();
         Tap(3);
         Assert.Same(Players.spinnerFaces[3], Face(Human));
-        Assert.Equal(3, PlayerPrefs.GetInt(Const.PlayerPrefsSpninnerIndex));
+        Assert.Equal(3, PlayerPrefs.GetInt(Const.PlayerPrefsSpinnerIndex));
         Assert.False(BoxOpen);
     }
 
