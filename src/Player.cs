@@ -58,8 +58,8 @@ public abstract class Player : MonoBehaviour
     }
 
     void SetParticleColor(Transform trans,Color color) {
-        ParticleSystem.MainModule mall = trans.GetComponent<ParticleSystem>().main;
+        ParticleSystem.MainModule main = trans.GetComponent<ParticleSystem>().main;
         // Takes only the RGB of the given color and keeps the particle's own alpha.
-        mall.startColor = new Color(color.r, color.g, color.b, mall.startColor.color.a);
+        main.startColor = new Color(color.r, color.g, color.b, main.startColor.color.a);
     }
 }

@@ -24,7 +24,7 @@ public class PlayerManager : Singleton<PlayerManager>
     public GameObject human;
     public Transform RingCenter;
     public int initForce;
-    int tempCount = 0;
+    int shownRobotCount = 0;
     int colorIndex;
     public int addCoin = 10;
     public int enermyForce;
@@ -130,20 +130,20 @@ public class PlayerManager : Singleton<PlayerManager>
 
     void ShowRobot()
     {
-        if (tempCount > robots.Length)
+        if (shownRobotCount > robots.Length)
         {
             return;
         }
-        robots[tempCount].SetActive(true);
+        robots[shownRobotCount].SetActive(true);
         int r = Random.Range(0, spinnerFaces.Count);
         // Drops the color chosen by the last RandomSpinnerColor call, so later tops draw from the
         // remaining colors.
         spinnerDownColors.Remove(spinnerDownColors[colorIndex]);
-        SetSpinner(robots[tempCount].transform, r);
-        robots[tempCount].gameObject.GetComponent<Player>().playerName = RandomName();
-        Singleton<UIFollowManager>.Instance.UIInit(robots[tempCount], robots[tempCount].gameObject.GetComponent<Player>().playerName);
-        tempCount++;
-        if (tempCount == robots.Length)
+        SetSpinner(robots[shownRobotCount].transform, r);
+        robots[shownRobotCount].gameObject.GetComponent<Player>().playerName = RandomName();
+        Singleton<UIFollowManager>.Instance.UIInit(robots[shownRobotCount], robots[shownRobotCount].gameObject.GetComponent<Player>().playerName);
+        shownRobotCount++;
+        if (shownRobotCount == robots.Length)
         {
             CancelInvoke("ShowRobot");
         }

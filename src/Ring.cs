@@ -12,15 +12,15 @@ public class Ring : MonoBehaviour
     void Start()
     {
         Renderer[] renders = transform.GetComponentsInChildren<Renderer>();
-        Color color = RandomColor(RingColors);
-        Color color1 = RandomColor(borderColors);
+        Color ringColor = RandomColor(RingColors);
+        Color borderColor = RandomColor(borderColors);
         foreach (var render in renders)
         {
-            render.material.color = color;
+            render.material.color = ringColor;
         }
         foreach (var item in borderSprites)
         {
-            item.color = color1;
+            item.color = borderColor;
         }
 
     }
