@@ -1,1 +1,7 @@
-using System.Collections;using System.Collections.Generic;using UnityEngine;public class Ground : MonoBehaviour{}
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Ground : MonoBehaviour
+{
+}

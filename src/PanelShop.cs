@@ -171,7 +171,7 @@ public class PanelShop : Singleton<PanelShop>
                 {
                     btnTry.gameObject.SetActive(false);
                 }
-                unlockTxt.GetComponent<Text>().text = targetCount.ToString() + LocalizationManager.GetInstance.GetValue("Win"); ;
+                unlockTxt.GetComponent<Text>().text = targetCount.ToString() + LocalizationManager.GetInstance.GetValue("Win");
                 crtAndCplt.GetComponent<Text>().text = current.ToString() + "/" + targetCount.ToString();
                 break;
 

@@ -46,7 +46,7 @@ public abstract class Player : MonoBehaviour
    
     public void ShowEffect(Color color)
     {
-        Transform trans = transform.Find(("Line"));
+        Transform trans = transform.Find("Line");
         trans.gameObject.SetActive(true);
        
         SetParticleColor(trans.GetChild(0), color);

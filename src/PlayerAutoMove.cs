@@ -47,7 +47,7 @@ public class PlayerAutoMove : Player
                 else
                 {
                     index = Mathf.Clamp(index - Singleton<PlayerManager>.Instance.playerList.Count, 0, Singleton<PlayerManager>.Instance.randomPos.Count - 1);
-                    nav.destination = (Singleton<PlayerManager>.Instance.randomPos[index].position);
+                    nav.destination = Singleton<PlayerManager>.Instance.randomPos[index].position;
                     targetIsGO = false;
                 }
 
@@ -79,8 +79,7 @@ public class PlayerAutoMove : Player
             if (nav.enabled)
             {
                 nav.enabled = false;
-                ContactPoint point = collision.contacts[0];
-                Vector3 pos = point.point;
+                Vector3 pos = collision.contacts[0].point;
                 collision.gameObject.GetComponent<Rigidbody>().AddExplosionForce(Singleton<PlayerManager>.Instance.enermyForce, pos, 0.1f);
                 rigid.AddExplosionForce(Singleton<PlayerManager>.Instance.selfForce, pos, 0.1f);
 

@@ -79,11 +79,11 @@ public class PlayerController : Player
                 offsetPos = Vector3.Normalize(offsetPos);
                 if (isOnRing)
                 {
-                    rigid.velocity = (new Vector3(offsetPos.x, 0, offsetPos.y) * moveSpeed);
+                    rigid.velocity = new Vector3(offsetPos.x, 0, offsetPos.y) * moveSpeed;
                 }
                 else
                 {
-                    rigid.velocity = (new Vector3(offsetPos.x, -1, offsetPos.y) * moveSpeed);
+                    rigid.velocity = new Vector3(offsetPos.x, -1, offsetPos.y) * moveSpeed;
                 }
 
             }
@@ -100,8 +100,7 @@ public class PlayerController : Player
             // velocity.
             StartCoroutine(ControlWait());
 
-            ContactPoint point = collision.contacts[0];
-            Vector3 pos = point.point;
+            Vector3 pos = collision.contacts[0].point;
             rigid.AddExplosionForce(Singleton<PlayerManager>.Instance.selfForce, pos, 0.1f);
 
             collisionGO = collision.gameObject;

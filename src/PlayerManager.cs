@@ -140,8 +140,8 @@ public class PlayerManager : Singleton<PlayerManager>
         // remaining colors.
         spinnerDownColors.Remove(spinnerDownColors[colorIndex]);
         SetSpinner(robots[shownRobotCount].transform, r);
-        robots[shownRobotCount].gameObject.GetComponent<Player>().playerName = RandomName();
-        Singleton<UIFollowManager>.Instance.UIInit(robots[shownRobotCount], robots[shownRobotCount].gameObject.GetComponent<Player>().playerName);
+        robots[shownRobotCount].GetComponent<Player>().playerName = RandomName();
+        Singleton<UIFollowManager>.Instance.UIInit(robots[shownRobotCount], robots[shownRobotCount].GetComponent<Player>().playerName);
         shownRobotCount++;
         if (shownRobotCount == robots.Length)
         {
