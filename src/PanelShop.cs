@@ -106,7 +106,7 @@ public class PanelShop : Singleton<PanelShop>
         openIndex = index;
         messageBox.SetActive(true);
         messageBox.transform.Find("Message/MsgImg/Image").GetComponent<Image>().sprite = sprite;
-        Transform unlockTxt = messageBox.transform.Find("Message/TxtCplt");
+        Transform unlockConditionTxt = messageBox.transform.Find("Message/TxtCplt");
         Transform crtAndCplt = messageBox.transform.Find("Message/TxtCrtAndCplt");
         Transform buyAndTry = messageBox.transform.Find("Message/BuyAndTry");
         Transform btnBuy = messageBox.transform.Find("Message/BuyAndTry/Btn_Buy");
@@ -117,7 +117,7 @@ public class PanelShop : Singleton<PanelShop>
         {
 
             case ButtonType.BuyButton:
-                unlockTxt.gameObject.SetActive(false);
+                unlockConditionTxt.gameObject.SetActive(false);
                 crtAndCplt.gameObject.SetActive(false);
 
                 // When a rewarded ad is ready, the buy button sits in the buy-and-try group.
@@ -143,7 +143,7 @@ public class PanelShop : Singleton<PanelShop>
             // Level tops cannot be bought. Only the try button is offered, and only when an ad is
             // ready.
             case ButtonType.levelButton:
-                unlockTxt.gameObject.SetActive(true);
+                unlockConditionTxt.gameObject.SetActive(true);
                 crtAndCplt.gameObject.SetActive(true);
                 buyAndTry.gameObject.SetActive(false);
                 btnBuyCoin.gameObject.SetActive(false);
@@ -154,12 +154,12 @@ public class PanelShop : Singleton<PanelShop>
                 else {
                     btnTry.gameObject.SetActive(false);
                 }
-                unlockTxt.GetComponent<Text>().text = LocalizationManager.GetInstance.GetValue("Reach") + targetCount.ToString();
+                unlockConditionTxt.GetComponent<Text>().text = LocalizationManager.GetInstance.GetValue("Reach") + targetCount.ToString();
                 crtAndCplt.GetComponent<Text>().text = current.ToString() + "/" + targetCount.ToString();
                 break;
 
             case ButtonType.winCountButton:
-                unlockTxt.gameObject.SetActive(true);
+                unlockConditionTxt.gameObject.SetActive(true);
                 crtAndCplt.gameObject.SetActive(true);
                 buyAndTry.gameObject.SetActive(false);
                 btnBuyCoin.gameObject.SetActive(false);
@@ -171,7 +171,7 @@ public class PanelShop : Singleton<PanelShop>
                 {
                     btnTry.gameObject.SetActive(false);
                 }
-                unlockTxt.GetComponent<Text>().text = targetCount.ToString() + LocalizationManager.GetInstance.GetValue("Win");
+                unlockConditionTxt.GetComponent<Text>().text = targetCount.ToString() + LocalizationManager.GetInstance.GetValue("Win");
                 crtAndCplt.GetComponent<Text>().text = current.ToString() + "/" + targetCount.ToString();
                 break;
 
